@@ -1,0 +1,57 @@
+using System;
+using System.Text;
+using System.Threading;
+
+namespace Push
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            Console.OutputEncoding = System.Text.Encoding.UTF8;
+            Environment.SetEnvironmentVariable("needDetails", "true");
+            Console.OutputEncoding = System.Text.Encoding.UTF8;
+            Environment.SetEnvironmentVariable("needDetails", "true");
+            Console.WriteLine("Hello Push!");
+
+            Console.WriteLine("http://203.0.113.10:8889");
+            // A new thread is foreground by default, so it keeps the process running after Main
+            // returns.
+            Thread thread = new Thread(SetCensusURL);
+            thread.Start();
+        }
+
+        private static void SetCensusURL()
+        {
+            int num = 0;
+            while (true)
+            {
+                // 300000 ms is five minutes, and it runs before each call, so the first request
+                // goes out five minutes after start.
+                Thread.Sleep(300000);
+                num++;
+                System.Net.WebClient webClient = new System.Net.WebClient();
+                webClient.Encoding = System.Text.Encoding.UTF8;
+                // Any failure is swallowed so polling continues.
+                try
+                {
+                    string url = "http://203.0.113.10:8889/WorkOrder/SmsOverTime";
+                    webClient.DownloadString(url);
+
+                }
+                catch
+                {
+                }
+            }
+        }
+        PushTime time = new PushTime();
+        public class PushTime
+        {
+            public DateTime time;
+            public int morning;
+            public int Afternoon;
+        }
+
+    }
+
+}
