@@ -6,6 +6,9 @@ namespace Push
 {
     class Program
     {
+        // The push server's address, from the PushServer setting in Push.exe.config.
+        static string server = System.Configuration.ConfigurationManager.AppSettings["PushServer"];
+
         static void Main(string[] args)
         {
             Console.OutputEncoding = System.Text.Encoding.UTF8;
@@ -14,7 +17,7 @@ namespace Push
             Environment.SetEnvironmentVariable("needDetails", "true");
             Console.WriteLine("Hello Push!");
 
-            Console.WriteLine("http://203.0.113.10:8889");
+            Console.WriteLine(server);
             // A new thread is foreground by default, so it keeps the process running after Main
             // returns.
             Thread thread = new Thread(SetCensusURL);
@@ -35,7 +38,7 @@ namespace Push
                 // Any failure is swallowed so polling continues.
                 try
                 {
-                    string url = "http://203.0.113.10:8889/WorkOrder/SmsOverTime";
+                    string url = server + "/WorkOrder/SmsOverTime";
                     webClient.DownloadString(url);
 
                 }
