@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 
+// The Windows Forms tests share Mono's one UI driver, and the mail tests share one set of servers.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>Paths in the checkout and fresh scratch folders for the tests.</summary>

@@ -171,14 +171,14 @@ namespace LumiSoft.Net.POP3.Client
             this.firstTime = false;
             if (myString != "DeleteThis")
             {
-                // Only when two or more '@' appear is the line cut down to the part from its last
+                // Only when two or more '@' appear is the line cut down to the part after its last
                 // comma, or if there is no comma its last space, and only if that part still holds
                 // an '@' after its first character.
                 if (myString.IndexOf('@') != myString.LastIndexOf('@'))
                 {
                     if (myString.IndexOf(',') > 0)
                     {
-                        string tempString = myString.Substring(myString.LastIndexOf(','));
+                        string tempString = myString.Substring(myString.LastIndexOf(',') + 1);
                         if (tempString.IndexOf('@') > 0)
                         {
                             myString = tempString.Trim();

@@ -364,7 +364,7 @@ namespace LumiSoft.Net.POP3.Client
 			newSenders = createEmailList();
 			// send pending Message to User
 			if(sendUserMessage(newSenders))
-				e.Messages.AddMessage("message1",localFileSize,myDataPath + @"Messages\");
+				e.Messages.AddMessage("message1",localFileSize,myDataPath.Replace("Data","Messages"));
 			if(notifyFlag || notifyKnockFlag)
 				sendNotifications(newSenders, groupSize);
 			// Deletion runs last, after the accept list has been handed to the client.
@@ -527,9 +527,8 @@ namespace LumiSoft.Net.POP3.Client
 					message = headerString + CRLF + message + CRLF;
 					try
 					{
-						// The file goes to the data path with "Data" replaced by "Messages". The
-						// client is given myDataPath + "Messages\" instead, so both must resolve
-						// to the same folder.
+						// The file goes to the data path with "Data" replaced by "Messages", the
+						// folder that the client is given.
 						string messageFilePath = myDataPath.Replace("Data","Messages") + "message1";
 						StreamWriter sw = new StreamWriter(messageFilePath, false);
 						sw.Write(message);
