@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Mono.Data.Sqlite;
 
 // The Windows Forms tests share Mono's one UI driver, and the mail tests share one set of servers.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -22,6 +23,19 @@ namespace Tests
         public static string At(params string[] parts)
         {
             return Path.Combine(Root, Path.Combine(parts));
+        }
+
+        /// <summary>Runs sql on the mail filter's database under dataPath, values bound to @p0, @p1...</summary>
+        public static object Scalar(string dataPath, string sql, params object[] values)
+        {
+            using (var connection = new SqliteConnection("Data Source=" + dataPath + "knockitV2.mdb"))
+            {
+                connection.Open();
+                var command = new SqliteCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                return command.ExecuteScalar();
+            }
         }
 
         public static string NewFolder()
