@@ -27,6 +27,7 @@ namespace MailFilter.Example
 		{
 			string install = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "mailfilter-example");
 			LoggingInfo logger = new LoggingInfo();
+			logger.DefaultInterval = 10;
 			GetMessagesInfo_EventArgs e = new GetMessagesInfo_EventArgs();
 			POP3_Session session = Filter(LayOut(install), logger, e);
 			for(int i = 0; i < e.Messages.Count; i++)
