@@ -109,7 +109,7 @@ namespace System.Data.OleDb
 	{
 		internal readonly SqliteParameter Inner = new SqliteParameter();
 
-		public OleDbParameter(string name, object value)
+		internal OleDbParameter(string name, object value)
 		{
 			Inner.Value = value;
 		}
