@@ -50,14 +50,14 @@ namespace Tests
 
             Select(logger, "spam@junk.example");
             Control<Button>(logger, "acceptButton").PerformClick();
-            Assert.Equal(100, Repo.Scalar(dataPath, "SELECT status FROM addressStatus WHERE emailAddress = @p0", "spam@junk.example"));
+            Assert.Equal(100, Repo.Status(dataPath, "spam@junk.example"));
             Assert.Equal("Address spam@junk.example changed to Accept", Control<Label>(logger, "userInfo").Text);
             Assert.True(logger.ResetAll);
             Assert.False(logger.ResetAll);
 
             Select(logger, "friend@friends.example");
             Control<Button>(logger, "denyButton").PerformClick();
-            Assert.Equal(200, Repo.Scalar(dataPath, "SELECT status FROM addressStatus WHERE emailAddress = @p0", "friend@friends.example"));
+            Assert.Equal(200, Repo.Status(dataPath, "friend@friends.example"));
             Assert.False(logger.ResetAll);
 
             Select(logger, "stranger@nowhere.example");

@@ -78,11 +78,6 @@ namespace Tests
                 "To: <" + Program.Owner + ">\nSubject: " + subject + "\n\nBody of " + subject + "\n";
         }
 
-        static object Status(string dataPath, string address)
-        {
-            return Repo.Scalar(dataPath, "SELECT status FROM addressStatus WHERE emailAddress = @p0", address);
-        }
-
         POP3_Session Filter(string dataPath, GetMessagesInfo_EventArgs e)
         {
             var logger = new LoggingInfo();
@@ -107,9 +102,9 @@ namespace Tests
             string notice = File.ReadAllText(e.Messages[1].Path + "message1");
             Assert.Contains("someone@new.example                 Hello from a new sender", notice);
             Assert.DoesNotContain("offers@deals.example", notice);
-            Assert.Equal(300, Status(dataPath, "someone@new.example"));
-            Assert.Equal(400, Status(dataPath, "offers@deals.example"));
-            Assert.Equal(200, Status(dataPath, "spam@junk.example"));
+            Assert.Equal(300, Repo.Status(dataPath, "someone@new.example"));
+            Assert.Equal(400, Repo.Status(dataPath, "offers@deals.example"));
+            Assert.Equal(200, Repo.Status(dataPath, "spam@junk.example"));
             string left = string.Join("\n", servers.Headers().Values);
             Assert.Contains("friend@friends.example", left);
             Assert.Contains("someone@new.example", left);
@@ -135,8 +130,8 @@ namespace Tests
 
             Assert.Equal("Total = 3    Accepted = 2\r\nDenied = 1    Pending = 0", session.Result);
             Assert.Equal(2, e.Messages.Count);
-            Assert.Null(Status(dataPath, "stranger@other.example"));
-            Assert.Equal(200, Status(dataPath, "pest@bad.example"));
+            Assert.Null(Repo.Status(dataPath, "stranger@other.example"));
+            Assert.Equal(200, Repo.Status(dataPath, "pest@bad.example"));
             string left = string.Join("\n", servers.Headers().Values);
             Assert.Contains("stranger@other.example", left);
             Assert.Contains("boss@trusted.example", left);

@@ -38,6 +38,12 @@ namespace Tests
             }
         }
 
+        /// <summary>The stored status of a sender, null when it has no row.</summary>
+        public static object Status(string dataPath, string address)
+        {
+            return Scalar(dataPath, "SELECT status FROM addressStatus WHERE emailAddress = @p0", address);
+        }
+
         public static string NewFolder()
         {
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName + "/";
