@@ -103,6 +103,7 @@ namespace Tests
             Assert.Contains("someone@new.example                 Hello from a new sender", notice);
             Assert.DoesNotContain("offers@deals.example", notice);
             Assert.Equal(300, Repo.Status(dataPath, "someone@new.example"));
+            Assert.Equal("203.0.113.25", Repo.Scalar(dataPath, "SELECT TRIM(ipAddresses) FROM addressStatus WHERE emailAddress = 'someone@new.example'"));
             Assert.Equal(400, Repo.Status(dataPath, "offers@deals.example"));
             Assert.Equal(200, Repo.Status(dataPath, "spam@junk.example"));
             string left = string.Join("\n", servers.Headers().Values);

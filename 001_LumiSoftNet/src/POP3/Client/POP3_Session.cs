@@ -118,7 +118,7 @@ namespace LumiSoft.Net.POP3.Client
 		private Regex myExpression;
 		private Match myMatches;
 		private AutoSpamKiller spamKiller;
-		private string ipPattern = @"([01]?\d\d|2[0-4]\d|25[0-5])\.([01]?\d\d|2[0-4]\d|25[0-5])\.([01]?\d\d|2[0-4]\d|25[0-5])\.([01]?\d\d|2[0-4]\d|25[0-5])";
+		private string ipPattern = @"([01]?\d\d?|2[0-4]\d|25[0-5])\.([01]?\d\d?|2[0-4]\d|25[0-5])\.([01]?\d\d?|2[0-4]\d|25[0-5])\.([01]?\d\d?|2[0-4]\d|25[0-5])";
 
 		public bool DisplayAll   { set { displayAll   = value; } }
 		public bool DisplayAccept { set { displayAccept = value; } }
