@@ -38,9 +38,9 @@ namespace Tests
         }
 
         [Fact]
-        public void SetAddress_rejects_short_lines_illegal_characters_and_short_user_parts()
+        public void SetAddress_rejects_short_lines_illegal_characters_short_user_parts_and_two_ats()
         {
-            foreach (Email email in new[] { Parse("a@bc"), Parse("bad!x@example.com", true, "!"), Parse("ab@example.com") })
+            foreach (Email email in new[] { Parse("a@bc"), Parse("bad!x@example.com", true, "!"), Parse("ab@example.com"), Parse("abc@def@example.com") })
             {
                 Assert.Equal(Placeholder, email.Address);
                 Assert.Equal("mailfilter.example", email.Server);

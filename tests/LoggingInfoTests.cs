@@ -42,6 +42,23 @@ namespace Tests
         }
 
         [Fact]
+        public void With_auto_hide_disabled_neither_activation_nor_the_pointer_leaving_restarts_the_countdown()
+        {
+            var logger = new LoggingInfo();
+            logger.Show();
+            Control<Button>(logger, "hideEnableButton").PerformClick();
+            var timer = (System.Timers.Timer)typeof(LoggingInfo).GetField("timer1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(logger);
+            Assert.False(timer.Enabled);
+
+            typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(logger, new object[] { System.EventArgs.Empty });
+            foreach (Control control in new Control[] { logger, Control<TextBox>(logger, "loggingBox") })
+                typeof(Control).GetMethod("OnMouseLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { System.EventArgs.Empty });
+
+            Assert.False(timer.Enabled);
+            logger.Close();
+        }
+
+        [Fact]
         public void Quick_control_changes_the_selected_senders_status()
         {
             string dataPath = Program.LayOut(Repo.NewFolder());

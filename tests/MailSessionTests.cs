@@ -42,12 +42,19 @@ namespace Tests
                 File.WriteAllText(Folder + "home/knock/Maildir/new/" + message.Key, message.Value.Replace("\n", "\r\n"));
         }
 
-        /// <summary>The headers of the messages on the server, by number.</summary>
-        public Dictionary<int, string> Headers()
+        /// <summary>A client logged in to the mailbox.</summary>
+        public static POP3_Client Connect()
         {
             var client = new POP3_Client();
             client.Connect(Program.Host, Program.Port);
             client.Authenticate(Program.User, Program.Password);
+            return client;
+        }
+
+        /// <summary>The headers of the messages on the server, by number.</summary>
+        public Dictionary<int, string> Headers()
+        {
+            var client = Connect();
             var headers = client.GetMessagesInfo().Messages.ToDictionary(m => m.MessageNr, m => System.Text.Encoding.ASCII.GetString(client.GetTopOfMessage(m.MessageNr, 0)));
             client.Disconnect();
             return headers;
@@ -113,6 +120,42 @@ namespace Tests
             Assert.DoesNotContain("offers@deals.example", left);
             Assert.Equal("Total = 4    Accepted = 1\r\nDenied = 2    Pending = 1", session.Result);
             Assert.True(servers.Logged("smtp.log", "RCPT TO:<someone@new.example>"));
+        }
+
+        [Fact]
+        public void A_session_run_again_from_a_stored_count_reads_from_that_message_on_and_logs_each_known_senders_score()
+        {
+            // Each Received line is folded right after "from"; the subjects give these senders enough tokens to be scored.
+            servers.Mailbox(new[] { "ann", "ben", "cid" }.ToDictionary(n => n, n => "Return-Path: <" + n + "@" + n + ".example>\nReceived: from\n smtp." + n +
+                ".example ([192.0.2.44])\nFrom: <" + n + "@" + n + ".example>\nTo: <" + Program.Owner + ">\nSubject: Hello from " + n + " with some news today\n\nHi\n"));
+            Dictionary<int, string> headers = servers.Headers();
+            Func<int, string> sender = number => new[] { "ann", "ben", "cid" }.Select(n => n + "@" + n + ".example").Single(a => headers[number].Contains("From: <" + a));
+            string dataPath = Program.LayOut(Repo.NewFolder());
+            POP3_Session session = Filter(dataPath, new GetMessagesInfo_EventArgs());
+            Assert.Equal(300, Repo.Status(dataPath, sender(1)));
+
+            POP3_Client client = MailServers.Connect();
+            var logger = new LoggingInfo();
+            session.MyClient = client;
+            session.MessageList = client.GetMessagesInfo();
+            session.MyLogger = logger;
+            session.ReleaseAll = true;
+            session.LastEmailCount = 2;
+            // Closes any message box that the session shows, so that one fails the test instead of waiting for a click.
+            var dialogs = new List<string>();
+            var closer = new System.Windows.Forms.Timer { Interval = 500 };
+            closer.Tick += (s, a) => { foreach (var dialog in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToList()) { dialogs.Add(dialog.Text); dialog.Close(); } };
+            closer.Start();
+            session.CreateTranslatedMessageList(new GetMessagesInfo_EventArgs());
+            closer.Stop();
+            client.Disconnect();
+            string log = logger.Controls.Find("loggingBox", true)[0].Text;
+            logger.Close();
+
+            Assert.Empty(dialogs);
+            Assert.Contains("p = 0.500   " + sender(3), log);
+            Assert.Contains(sender(2), log);
+            Assert.DoesNotContain(sender(1), log);
         }
 
         [Fact]

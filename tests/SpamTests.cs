@@ -1,3 +1,4 @@
+using System.Linq;
 using LumiSoft.Net.POP3.Client;
 using MailFilter.Example;
 using Mono.Data.Sqlite;
@@ -57,6 +58,20 @@ namespace Tests
             Assert.True(spam >= 0.99, "spam scored " + spam);
             Assert.True(good < 0.01, "good scored " + good);
             Assert.False(killer.DbErrorFlag);
+        }
+
+        [Fact]
+        public void CheckEmail_weighs_the_sender_name_learnt_past_a_broken_denied_row_and_keeps_many_neutral_tokens_neutral()
+        {
+            string dataPath = Program.LayOut(Repo.NewFolder());
+            Repo.Scalar(dataPath, "INSERT INTO addressStatus (emailAddress, name, status) VALUES ('broken@junk.example', NULL, 200)");
+            Repo.Scalar(dataPath, "INSERT INTO addressStatus (emailAddress, emailName, name, server, status, subject) VALUES ('pest@pests.example', 'pest', 'Pest', 'pests.example', 200, 'buy')");
+            var killer = new AutoSpamKiller { MyDataPath = dataPath, PTokenLimit = 1 };
+            killer.Start();
+
+            // Only the name is known, from the denied row after the broken one; every other token is neutral.
+            Assert.Equal(0.99, killer.CheckEmail(Mail("\"Pest\" <nobody@nowhere.test>", "hello there", "None", "none")), 6);
+            Assert.Equal(0.5, killer.CheckEmail(Mail("<nobody@nowhere.test>", string.Join(" ", Enumerable.Range(1, 30).Select(i => "word" + i)), "None", "none")), 6);
         }
     }
 }

@@ -41,7 +41,10 @@ namespace LumiSoft.Net
 		public void StartSSL(){
 			m_SSLState = SSLState.Negotiating;
 			m_SSLConn.InitiateHandShake(m_socket.RemoteEndPoint.ToString(),m_sPfxFile,m_sPassword,m_thumbPrint,SSL.Common.Misc.SecurityProviderProtocol.PROT_DEFAULT,Guid.Empty);
-			m_WaitSLL.WaitOne();
+			// The handshake gets 30 seconds; one that fails or whose socket drops never succeeds.
+			if(!m_WaitSLL.WaitOne(30000)){
+				throw new Exception("SSL handshake did not complete.");
+			}
 		}
 
 
@@ -74,7 +77,12 @@ namespace LumiSoft.Net
 		{
 			byte[] arrCert = ServCertInfo.CertData;
 			if(arrCert.Length > 0){
-				X509Certificate Cert = new X509Certificate(arrCert);
+				X509Certificate2 Cert = new X509Certificate2(arrCert);
+				// The certificate must chain to a trusted root, be in its validity period and not
+				// be revoked; else the handshake is refused.
+				if(!Cert.Verify()){
+					throw new Exception("Server certificate is not valid.");
+				}
 			}
 		}
 

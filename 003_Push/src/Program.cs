@@ -45,6 +45,10 @@ namespace Push
                 catch
                 {
                 }
+                finally
+                {
+                    webClient.Dispose();
+                }
             }
         }
         PushTime time = new PushTime();

@@ -160,6 +160,7 @@ namespace LumiSoft.Net.POP3.Client
 			InitializeComponents();
 		}
 		public void Start() {
+			loadSkipList();
 			loadAllTables();
 
 		}
@@ -380,11 +381,11 @@ namespace LumiSoft.Net.POP3.Client
 			totalEmails = totalAcceptEmails + totalDenyEmails;
 			rows = myBeyDataSet1.Tables["addressStatus"].Rows.GetEnumerator();
 
-			// The try here wraps the whole loop. The first failing denied row sets the flag and
-			// stops reading all later denied rows.
-			try 
+			// The try is inside the loop, as for the accepted rows. A failing denied row sets the
+			// flag and is skipped, and the later denied rows are still read.
+			while (rows.MoveNext())
 			{
-				while (rows.MoveNext())
+				try 
 				{
 					DataRow row = (System.Data.DataRow)rows.Current;
 					this.addToSpamTables(((string)row["name"]).Trim(),NAMES);
@@ -409,11 +410,10 @@ namespace LumiSoft.Net.POP3.Client
 					// rows, it stays true and the next CheckEmail reloads again.
 					reloadTables = false;
 				}
-			}
-
-			catch
-			{
-				dbErrorFlag = true;
+				catch
+				{
+					dbErrorFlag = true;
+				}
 			}
 		}
 		/// <summary>
@@ -650,9 +650,6 @@ namespace LumiSoft.Net.POP3.Client
 				clearAllLists();
 				loadAllTables();
 			}
-			// checkSubject also clears myProbList. Because of this, entries added before the
-			// subject check do not reach computeEmailP. Reordering these calls changes which
-			// tokens are scored.
 			myProbList.Clear();
 			if(currentEmail.Name.Trim().Length > 0 && currentEmail.Name.ToLower().Trim() != "none") this.checkTables(currentEmail.Name.Trim(),NAMES);
 			if(currentEmail.Subject.Trim().Length > 0) this.checkSubject(currentEmail.Subject.Trim());
@@ -709,11 +706,16 @@ namespace LumiSoft.Net.POP3.Client
 				{
 					logSpam = logSpam * (double)myProbList[i];
 					logNotSpam = logNotSpam * (double)(1-(double)myProbList[i]);
-					
+					// Both products are scaled by the same factor before they fall to 1e-7, so
+					// their ratio, and the result, stays as it is however many tokens there are.
+					if((logSpam+logNotSpam) <= verySmallNumber)
+					{
+						double scale = logSpam+logNotSpam;
+						logSpam = logSpam/scale;
+						logNotSpam = logNotSpam/scale;
+					}
 				}
 				
-				// When both products fall to 1e-7 or below, for example after many tokens with
-				// values near 0.5, the result is forced to 1 instead of dividing by a tiny sum.
 				if((logSpam+logNotSpam) > verySmallNumber) probX = logSpam/(logSpam+logNotSpam);
 				else probX = 1;
 			}
@@ -731,7 +733,6 @@ namespace LumiSoft.Net.POP3.Client
 		private void checkSubject(string subject) 
 		{
 			string token="";
-			myProbList.Clear();
 			if(subject.Length > 0) 
 			{
 				string [] subList = subject.Split(' ');

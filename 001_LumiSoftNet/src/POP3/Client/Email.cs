@@ -233,12 +233,12 @@ namespace LumiSoft.Net.POP3.Client
                 {
                     this.emailName = this.checkString(theServer[0].Trim(), 64);
                     this.server = this.checkString(theServer[1].Trim().ToLower(), 64);
-                    if (this.emailName == "" || this.server == "")
+                    if (theServer[0].Trim() == "" || theServer[1].Trim() == "")
                     {
                         return false;
                     }
                 }
-                return true;
+                return theServer.Length == 2;
             }
             return false;
         }

@@ -143,6 +143,7 @@ namespace LumiSoft.Net.POP3.Client
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+                this.timer1.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -975,19 +976,25 @@ namespace LumiSoft.Net.POP3.Client
                 // code as text. The address goes in as a parameter.
                 string cmdText = "UPDATE addressStatus set status = '" + status + "' where (emailAddress = ?)";
                 this.logBoxConnection.Open();
-                OleDbCommand command = new OleDbCommand(cmdText, this.logBoxConnection) {
-                    CommandText = cmdText
-                };
-                command.Parameters.AddWithValue("@emailAddress", address);
-                if (command.ExecuteNonQuery() > 0)
+                try
                 {
-                    flag = true;
+                    OleDbCommand command = new OleDbCommand(cmdText, this.logBoxConnection) {
+                        CommandText = cmdText
+                    };
+                    command.Parameters.AddWithValue("@emailAddress", address);
+                    if (command.ExecuteNonQuery() > 0)
+                    {
+                        flag = true;
+                    }
+                    if (flag && ((status == 100) || (status == 600)))
+                    {
+                        this.resetAll = true;
+                    }
                 }
-                if (flag && ((status == 100) || (status == 600)))
+                finally
                 {
-                    this.resetAll = true;
+                    this.logBoxConnection.Close();
                 }
-                this.logBoxConnection.Close();
             }
             return flag;
         }
@@ -1171,7 +1178,7 @@ namespace LumiSoft.Net.POP3.Client
 
         private void loggingBox_MouseLeave(object sender, EventArgs e)
         {
-            if (this.timer1 != null)
+            if (this.timer1 != null && this.hideFlag)
             {
                 this.timer1.Start();
             }
@@ -1209,13 +1216,14 @@ namespace LumiSoft.Net.POP3.Client
         }
 
         /// <summary>
-        /// Every activation restarts the full countdown and resumes the timer.
+        /// Every activation restarts the full countdown and, while auto-hide is on, resumes the
+        /// timer.
         /// </summary>
         private void LoggingInfo_Activated_1(object sender, EventArgs e)
         {
             this.timeLeftCounter = this.defaultInterval;
             this.TimeLeft = this.defaultInterval;
-            if (this.timer1 != null)
+            if (this.timer1 != null && this.hideFlag)
             {
                 this.timer1.Start();
             }
@@ -1257,7 +1265,7 @@ namespace LumiSoft.Net.POP3.Client
 
         private void LoggingInfo_MouseLeave(object sender, EventArgs e)
         {
-            if (this.timer1 != null)
+            if (this.timer1 != null && this.hideFlag)
             {
                 this.timer1.Start();
             }
@@ -1374,8 +1382,8 @@ namespace LumiSoft.Net.POP3.Client
 
         /// <summary>
         /// The schema is read first so the "setting" table has its key. Rows.Find by name requires
-        /// that key. The schema is read outside the try, so a missing .xsd throws to the caller
-        /// instead of showing the message box.
+        /// that key. The schema is read before the try that shows the message box, so a missing
+        /// .xsd throws to the caller instead.
         /// </summary>
         private void saveAllSettings()
         {
@@ -1384,11 +1392,18 @@ namespace LumiSoft.Net.POP3.Client
             System.Data.DataRow row;
             DataSet dataSetToSchema = new DataSet();
             FileStream stream = new FileStream(this.myDataPath + this.settingsSchema, FileMode.Open, FileAccess.Read, FileShare.Read);
-            dataSetToSchema.ReadXmlSchema(stream);
-            stream.Close();
             try
             {
-                FileStream stream2 = new FileStream(this.myDataPath + this.settingsFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                dataSetToSchema.ReadXmlSchema(stream);
+            }
+            finally
+            {
+                stream.Close();
+            }
+            FileStream stream2 = null;
+            try
+            {
+                stream2 = new FileStream(this.myDataPath + this.settingsFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 dataSetToSchema.ReadXml(stream2);
                 stream2.Close();
                 columnName = "displayAll";
@@ -1469,6 +1484,13 @@ namespace LumiSoft.Net.POP3.Client
             catch (Exception exception)
             {
                 MessageBox.Show("error = " + exception.Message);
+            }
+            finally
+            {
+                if (stream2 != null)
+                {
+                    stream2.Close();
+                }
             }
         }
 
@@ -1723,9 +1745,15 @@ namespace LumiSoft.Net.POP3.Client
             string path = this.myDataPath + "myXMLSettings.xml";
             FileStream stream = new FileStream(path, FileMode.Create);
             XmlTextWriter writer = new XmlTextWriter(stream, Encoding.Unicode);
-            ds.WriteXml(writer);
-            writer.Close();
-            stream.Close();
+            try
+            {
+                ds.WriteXml(writer);
+            }
+            finally
+            {
+                writer.Close();
+                stream.Close();
+            }
         }
     }
 }

@@ -136,6 +136,7 @@ namespace LumiSoft.Net.POP3.Client
 				denyEmails.Clear();
 				acceptEmails.Clear();
 				deleteEmails.Clear();
+				pendingEmails.Clear();
 				secrets.Clear();
 				listServs.Clear();
 				newSenders.Clear();
@@ -260,9 +261,7 @@ namespace LumiSoft.Net.POP3.Client
 			if(start < 1)
 				start = 1;
 
-			// Walks messages from start up to the server's count, but reads the list by offset j -
-			// start + 1, so message j is taken from list slot j - start. Example: start 5 gives j
-			// = 5 reading slot 0, j = 6 reading slot 1.
+			// Walks messages from start up to the server's count; message j is list slot j - 1.
 			for(int i = messageList.Count,j = start; j <= i; j++)
 			{
 				// Update Status window
@@ -272,7 +271,7 @@ namespace LumiSoft.Net.POP3.Client
 
 				// Set-up a new email for each message, and process the message
 				Email myEmail = new Email();
-				int factor = j - start + 1;
+				int factor = j;
 				myEmail.IllegalChars = illegalString;
 				// Parse and populate each email addresses structured data information
 				myEmail.MessageNumber = messageList.Messages[factor - 1].MessageNr;
@@ -311,10 +310,9 @@ namespace LumiSoft.Net.POP3.Client
 							}
 							break;
 						case "RECEIVED:":
-							// Takes the host after "from" in the first matching Received line.
-							// line[2] is read after checking only that line[1] exists, so a
-							// Received line ending in "from" throws.
-							if(line.Length > 1 && line[1].ToUpper() == "FROM" && myEmail.ListServer == "None")
+							// Takes the host after "from" in the first matching Received line
+							// that holds one.
+							if(line.Length > 2 && line[1].ToUpper() == "FROM" && myEmail.ListServer == "None")
 							{
 								myEmail.ListServer = line[2];
 							}
@@ -443,9 +441,9 @@ namespace LumiSoft.Net.POP3.Client
 		{
 			ArrayList returnValue = new ArrayList();
 			DataSet myDataSet =  new DataSet();
+			FileStream fs = null;
 			try
 			{
-				FileStream fs;
 				fs = new FileStream(myDataPath + "Subjects.xsd", FileMode.Open,
 					FileAccess.Read, FileShare.Read);
 				myDataSet.ReadXmlSchema(fs);
@@ -466,6 +464,11 @@ namespace LumiSoft.Net.POP3.Client
 			catch(Exception ex)
 			{
 				MessageBox.Show("error = " + ex.Message);
+			}
+			finally
+			{
+				if(fs != null)
+					fs.Close();
 			}
 
 			return returnValue;
@@ -909,11 +912,9 @@ namespace LumiSoft.Net.POP3.Client
 													string message = tempProb.ToString();
 													if(message.Length > 1)
 													{
-														// Cuts to 5 characters, for example 0.123456 becomes
-														// "0.123". A score whose text is shorter than 5
-														// characters but longer than 1 throws here, and the
-														// catch reports it as a database error.
-														message = message.Substring(0,5);
+														// Fixes the score to 5 characters, for example
+														// 0.123456 becomes "0.123" and 0.5 becomes "0.500".
+														message = message.PadRight(5,'0').Substring(0,5);
 													}
 													else
 														message = message + ".000";
@@ -1302,7 +1303,10 @@ namespace LumiSoft.Net.POP3.Client
 				myListCreator.startThread();
 			}
 			else
+			{
 				createListServerListFlag = false;
+				key.Close();
+			}
 			
 		}
 
