@@ -126,10 +126,11 @@ namespace Tests
         public void A_session_run_again_from_a_stored_count_reads_from_that_message_on_and_logs_each_known_senders_score()
         {
             // Each Received line is folded right after "from"; the subjects give these senders enough tokens to be scored.
-            servers.Mailbox(new[] { "ann", "ben", "cid" }.ToDictionary(n => n, n => "Return-Path: <" + n + "@" + n + ".example>\nReceived: from\n smtp." + n +
+            string[] names = { "ann", "ben", "cid" };
+            servers.Mailbox(names.ToDictionary(n => n, n => "Return-Path: <" + n + "@" + n + ".example>\nReceived: from\n smtp." + n +
                 ".example ([192.0.2.44])\nFrom: <" + n + "@" + n + ".example>\nTo: <" + Program.Owner + ">\nSubject: Hello from " + n + " with some news today\n\nHi\n"));
             Dictionary<int, string> headers = servers.Headers();
-            Func<int, string> sender = number => new[] { "ann", "ben", "cid" }.Select(n => n + "@" + n + ".example").Single(a => headers[number].Contains("From: <" + a));
+            Func<int, string> sender = number => names.Select(n => n + "@" + n + ".example").Single(a => headers[number].Contains("From: <" + a));
             string dataPath = Program.LayOut(Repo.NewFolder());
             POP3_Session session = Filter(dataPath, new GetMessagesInfo_EventArgs());
             Assert.Equal(300, Repo.Status(dataPath, sender(1)));
