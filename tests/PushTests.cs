@@ -13,7 +13,7 @@ namespace Tests
             string run = Repo.NewFolder();
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Push.exe"), run + "Push.exe");
             File.WriteAllText(run + "Push.exe.config",
-                File.ReadAllText(Repo.At("003_Push", "App.config")).Replace("http://203.0.113.10:8889", "http://127.0.0.1:18889"));
+                File.ReadAllText(Repo.At("Push", "App.config")).Replace("http://203.0.113.10:8889", "http://127.0.0.1:18889"));
             var push = Process.Start(new ProcessStartInfo("mono", run + "Push.exe")
                 { UseShellExecute = false, RedirectStandardOutput = true });
             try

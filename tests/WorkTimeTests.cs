@@ -14,7 +14,7 @@ namespace Tests
 
         IDbConnection Open(bool withSchema = false)
         {
-            return WorkTimeSqlite.Open(file, withSchema ? Repo.At("004_WorkTimeRefreshLogical", "WorkTime.sql") : null);
+            return WorkTimeSqlite.Open(file, withSchema ? Repo.At("WorkTime.Refresh.Logical", "WorkTime.sql") : null);
         }
 
         static void Execute(IDbConnection connection, string sql)
