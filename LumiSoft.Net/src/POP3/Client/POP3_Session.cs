@@ -271,11 +271,10 @@ namespace LumiSoft.Net.POP3.Client
 
 				// Set-up a new email for each message, and process the message
 				Email myEmail = new Email();
-				int factor = j;
 				myEmail.IllegalChars = illegalString;
 				// Parse and populate each email addresses structured data information
-				myEmail.MessageNumber = messageList.Messages[factor - 1].MessageNr;
-				myEmail.MessageSize = (int)messageList.Messages[factor - 1].MessageSize;
+				myEmail.MessageNumber = messageList.Messages[j - 1].MessageNr;
+				myEmail.MessageSize = (int)messageList.Messages[j - 1].MessageSize;
 				myExpression = new Regex(ipPattern);
 
 				byte[] messageWithHeader = myClient.GetTopOfMessage(myEmail.MessageNumber,1);
@@ -321,10 +320,10 @@ namespace LumiSoft.Net.POP3.Client
 							myEmail.SetAddress(lineData.Substring(line[0].Length,lineData.Length - line[0].Length));
 							break;
 						case "SUBJECT:":
-							// Subject lines are cut to 200 characters, prefix included, before the
-							// prefix is removed.
-							if(lineData.Length > 200)
-								lineData = lineData.Substring(0,200);
+							// Subject lines are cut to MAX_SUBJECT_LENGTH characters, prefix included,
+							// before the prefix is removed.
+							if(lineData.Length > MAX_SUBJECT_LENGTH)
+								lineData = lineData.Substring(0,MAX_SUBJECT_LENGTH);
 							myEmail.Subject = lineData.Substring(line[0].Length,lineData.Length - line[0].Length);
 							// The IP list is built when Subject is seen, so only addresses from
 							// header lines before the Subject line are stored.
@@ -386,7 +385,7 @@ namespace LumiSoft.Net.POP3.Client
 					if(ip.Trim().Length > 0 && ip.ToLower() != "none")
 					{
 						if(!justIps.Contains(ip.Trim()))
-							justIps.Add(ip.ToString().Trim(),1);
+							justIps.Add(ip.Trim(),1);
 					}
 				}
 				// Hashtable order is not defined, so the order of the kept IPs, and which ones are
@@ -1005,19 +1004,19 @@ namespace LumiSoft.Net.POP3.Client
 			string returnValue = "";
 			switch(status)
 			{
-				case 100:
+				case ACCEPT:
 					returnValue = "Accept";
 					break;
-				case 200:
+				case DENY:
 					returnValue = "Deny";
 					break;
-				case 400:
+				case DELETE:
 					returnValue = "Delete";
 					break;
-				case 300:
+				case PENDING:
 					returnValue = "Pending";
 					break;
-				case 600:
+				case ACCEPTONCE:
 					returnValue = "Once";
 					break;
 				default:
@@ -1263,16 +1262,16 @@ namespace LumiSoft.Net.POP3.Client
 					" Pending = " + pendingEmails.Count;
 				switch(((Email)enumList.Value).Action)
 				{
-					case 100:
+					case ACCEPT:
 						acceptEmails.Add(((Email)enumList.Value).MessageNumber, (Email)enumList.Value);
 						break;
-					case 200:
+					case DENY:
 						denyEmails.Add(((Email)enumList.Value).MessageNumber, (Email)enumList.Value);
 						break;
-					case 400:
+					case DELETE:
 						deleteEmails.Add(((Email)enumList.Value).MessageNumber, (Email)enumList.Value);
 						break;
-					case 300:
+					case PENDING:
 						pendingEmails.Add(((Email)enumList.Value).MessageNumber, (Email)enumList.Value);
 						break;
 				}
@@ -1349,15 +1348,15 @@ namespace LumiSoft.Net.POP3.Client
 				myStatus.ProgressMinValue = 1;
 				myStatus.Message = "Deleting Bad Emails";
 				myStatus.Show();
-				IDictionaryEnumerator denyEnum = deleteEmails.GetEnumerator();
+				IDictionaryEnumerator deleteEnum = deleteEmails.GetEnumerator();
 				myStatus.ProgressMaxValue = deleteEmails.Count;
 				int curStatus = 0;
-				while(denyEnum.MoveNext())
+				while(deleteEnum.MoveNext())
 				{
 					myStatus.ProgressCurrentValue = curStatus++ + 1;
-					myStatus.CurrentNumberString = "Deleting Email Number " + ((Email)denyEnum.Value).MessageNumber.ToString();
+					myStatus.CurrentNumberString = "Deleting Email Number " + ((Email)deleteEnum.Value).MessageNumber.ToString();
 					myStatus.Refresh();
-					myClient.DeleteMessage(((Email)denyEnum.Value).MessageNumber);
+					myClient.DeleteMessage(((Email)deleteEnum.Value).MessageNumber);
 				}
 				myStatus.Close();
 			}
