@@ -24,8 +24,8 @@ namespace LumiSoft.Net.POP3.Client
     public class LoggingInfo : Form
     {
         /// <summary>
-        /// Status codes stored in addressStatus.status. The button handlers pass the same numbers
-        /// as literals.
+        /// Status codes stored in addressStatus.status. The button handlers pass them to
+        /// changeSenderStatus.
         /// </summary>
         private const int ACCEPT = 100;
         private ArrayList myAddresses = new ArrayList();
@@ -46,29 +46,29 @@ namespace LumiSoft.Net.POP3.Client
         private MenuItem deniedMI;
         private MenuItem denyMI;
         private MenuItem knockUtilitesMI;
-        private GroupBox groupBox1;
-        private GroupBox groupBox2;
-        private GroupBox groupBox3;
-        private GroupBox groupBox4;
+        private GroupBox addressesGroupBox;
+        private GroupBox actionsGroupBox;
+        private GroupBox displayOptionsGroupBox;
+        private GroupBox statusGroupBox;
         private ContextMenu knockContextMenu;
         private MainMenu mainMenu1;
-        private MenuItem menuItem1;
-        private MenuItem menuItem10;
-        private MenuItem menuItem11;
-        private MenuItem menuItem12;
-        private MenuItem menuItem13;
-        private MenuItem menuItem14;
-        private MenuItem menuItem15;
-        private MenuItem menuItem16;
-        private MenuItem menuItem17;
-        private MenuItem menuItem2;
-        private MenuItem menuItem3;
-        private MenuItem menuItem4;
-        private MenuItem menuItem5;
-        private System.Windows.Forms.MenuItem menuItem6;
-        private MenuItem menuItem7;
-        private MenuItem menuItem8;
-        private MenuItem menuItem9;
+        private MenuItem acceptCMI;
+        private MenuItem aboutMI;
+        private MenuItem editMI;
+        private MenuItem findMMI;
+        private MenuItem findNextMMI;
+        private MenuItem hideMI;
+        private MenuItem turningOffMI;
+        private MenuItem turnOffHintMI;
+        private MenuItem actionsMI;
+        private MenuItem denyCMI;
+        private MenuItem pendingCMI;
+        private MenuItem fileMI;
+        private MenuItem exitMI;
+        private System.Windows.Forms.MenuItem helpMI;
+        private MenuItem toolsMI;
+        private MenuItem resetCounterMI;
+        private MenuItem helpFilesMI;
         private MenuItem newPendingMI;
         private MenuItem newSendersMI;
         private NumericUpDown displayTimeUD;
@@ -77,9 +77,9 @@ namespace LumiSoft.Net.POP3.Client
         private MenuItem pasteCMI;
         private MenuItem pasteMI;
         private MenuItem pendingMI;
-        private Panel panel1;
-        private Panel panel2;
-        private Panel panel3;
+        private Panel logPanel;
+        private Panel mainPanel;
+        private Panel controlsPanel;
         private string myDataPath = "";
         private Regex myExpression = null;
         private Match myMatches = null;
@@ -155,9 +155,9 @@ namespace LumiSoft.Net.POP3.Client
             this.loggingBox = new System.Windows.Forms.TextBox();
             this.knockContextMenu = new System.Windows.Forms.ContextMenu();
             this.acceptOnceMI = new System.Windows.Forms.MenuItem();
-            this.menuItem2 = new System.Windows.Forms.MenuItem();
-            this.menuItem1 = new System.Windows.Forms.MenuItem();
-            this.menuItem3 = new System.Windows.Forms.MenuItem();
+            this.denyCMI = new System.Windows.Forms.MenuItem();
+            this.acceptCMI = new System.Windows.Forms.MenuItem();
+            this.pendingCMI = new System.Windows.Forms.MenuItem();
             this.subjectFilterMI = new System.Windows.Forms.MenuItem();
             this.copyCMI = new System.Windows.Forms.MenuItem();
             this.pasteCMI = new System.Windows.Forms.MenuItem();
@@ -169,17 +169,17 @@ namespace LumiSoft.Net.POP3.Client
             this.logBoxConnection = new System.Data.OleDb.OleDbConnection();
             this.timeLeft = new System.Windows.Forms.Label();
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
-            this.menuItem4 = new System.Windows.Forms.MenuItem();
-            this.menuItem14 = new System.Windows.Forms.MenuItem();
-            this.menuItem15 = new System.Windows.Forms.MenuItem();
-            this.menuItem16 = new System.Windows.Forms.MenuItem();
-            this.menuItem5 = new System.Windows.Forms.MenuItem();
-            this.menuItem11 = new System.Windows.Forms.MenuItem();
+            this.fileMI = new System.Windows.Forms.MenuItem();
+            this.hideMI = new System.Windows.Forms.MenuItem();
+            this.turningOffMI = new System.Windows.Forms.MenuItem();
+            this.turnOffHintMI = new System.Windows.Forms.MenuItem();
+            this.exitMI = new System.Windows.Forms.MenuItem();
+            this.editMI = new System.Windows.Forms.MenuItem();
             this.CopyMI = new System.Windows.Forms.MenuItem();
             this.pasteMI = new System.Windows.Forms.MenuItem();
             this.clearTextMI = new System.Windows.Forms.MenuItem();
-            this.menuItem12 = new System.Windows.Forms.MenuItem();
-            this.menuItem13 = new System.Windows.Forms.MenuItem();
+            this.findMMI = new System.Windows.Forms.MenuItem();
+            this.findNextMMI = new System.Windows.Forms.MenuItem();
             this.optionsMI = new System.Windows.Forms.MenuItem();
             this.allMI = new System.Windows.Forms.MenuItem();
             this.acceptMI = new System.Windows.Forms.MenuItem();
@@ -187,17 +187,17 @@ namespace LumiSoft.Net.POP3.Client
             this.pendingMI = new System.Windows.Forms.MenuItem();
             this.newPendingMI = new System.Windows.Forms.MenuItem();
             this.newSendersMI = new System.Windows.Forms.MenuItem();
-            this.menuItem7 = new System.Windows.Forms.MenuItem();
-            this.menuItem8 = new System.Windows.Forms.MenuItem();
+            this.toolsMI = new System.Windows.Forms.MenuItem();
+            this.resetCounterMI = new System.Windows.Forms.MenuItem();
             this.knockUtilitesMI = new System.Windows.Forms.MenuItem();
-            this.menuItem17 = new System.Windows.Forms.MenuItem();
+            this.actionsMI = new System.Windows.Forms.MenuItem();
             this.acceptOneEmailMI = new System.Windows.Forms.MenuItem();
             this.denyMI = new System.Windows.Forms.MenuItem();
             this.acceptMMI = new System.Windows.Forms.MenuItem();
             this.pendingMMI = new System.Windows.Forms.MenuItem();
-            this.menuItem6 = new System.Windows.Forms.MenuItem();
-            this.menuItem9 = new System.Windows.Forms.MenuItem();
-            this.menuItem10 = new System.Windows.Forms.MenuItem();
+            this.helpMI = new System.Windows.Forms.MenuItem();
+            this.helpFilesMI = new System.Windows.Forms.MenuItem();
+            this.aboutMI = new System.Windows.Forms.MenuItem();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.addressBox = new System.Windows.Forms.ComboBox();
             this.nextButton = new System.Windows.Forms.Button();
@@ -210,22 +210,22 @@ namespace LumiSoft.Net.POP3.Client
             this.hideButton = new System.Windows.Forms.Button();
             this.hideEnableButton = new System.Windows.Forms.Button();
             this.displayTimeUD = new System.Windows.Forms.NumericUpDown();
-            this.groupBox4 = new System.Windows.Forms.GroupBox();
-            this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.groupBox2 = new System.Windows.Forms.GroupBox();
-            this.groupBox3 = new System.Windows.Forms.GroupBox();
-            this.panel2 = new System.Windows.Forms.Panel();
-            this.panel1 = new System.Windows.Forms.Panel();
-            this.panel3 = new System.Windows.Forms.Panel();
+            this.statusGroupBox = new System.Windows.Forms.GroupBox();
+            this.addressesGroupBox = new System.Windows.Forms.GroupBox();
+            this.actionsGroupBox = new System.Windows.Forms.GroupBox();
+            this.displayOptionsGroupBox = new System.Windows.Forms.GroupBox();
+            this.mainPanel = new System.Windows.Forms.Panel();
+            this.logPanel = new System.Windows.Forms.Panel();
+            this.controlsPanel = new System.Windows.Forms.Panel();
             ((System.ComponentModel.ISupportInitialize)(this.timer1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.displayTimeUD)).BeginInit();
-            this.groupBox4.SuspendLayout();
-            this.groupBox1.SuspendLayout();
-            this.groupBox2.SuspendLayout();
-            this.groupBox3.SuspendLayout();
-            this.panel2.SuspendLayout();
-            this.panel1.SuspendLayout();
-            this.panel3.SuspendLayout();
+            this.statusGroupBox.SuspendLayout();
+            this.addressesGroupBox.SuspendLayout();
+            this.actionsGroupBox.SuspendLayout();
+            this.displayOptionsGroupBox.SuspendLayout();
+            this.mainPanel.SuspendLayout();
+            this.logPanel.SuspendLayout();
+            this.controlsPanel.SuspendLayout();
             this.SuspendLayout();
             // 
             // loggingBox
@@ -249,9 +249,9 @@ namespace LumiSoft.Net.POP3.Client
             // 
             this.knockContextMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                 this.acceptOnceMI,
-                this.menuItem2,
-                this.menuItem1,
-                this.menuItem3,
+                this.denyCMI,
+                this.acceptCMI,
+                this.pendingCMI,
                 this.subjectFilterMI,
                 this.copyCMI,
                 this.pasteCMI,
@@ -265,23 +265,23 @@ namespace LumiSoft.Net.POP3.Client
             this.acceptOnceMI.Text = "Accept Once";
             this.acceptOnceMI.Click += new System.EventHandler(this.acceptOnceMI_Click);
             // 
-            // menuItem2
+            // denyCMI
             // 
-            this.menuItem2.Index = 1;
-            this.menuItem2.Text = "Deny this sender";
-            this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
+            this.denyCMI.Index = 1;
+            this.denyCMI.Text = "Deny this sender";
+            this.denyCMI.Click += new System.EventHandler(this.denyCMI_Click);
             // 
-            // menuItem1
+            // acceptCMI
             // 
-            this.menuItem1.Index = 2;
-            this.menuItem1.Text = "Accept this sender";
-            this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
+            this.acceptCMI.Index = 2;
+            this.acceptCMI.Text = "Accept this sender";
+            this.acceptCMI.Click += new System.EventHandler(this.acceptCMI_Click);
             // 
-            // menuItem3
+            // pendingCMI
             // 
-            this.menuItem3.Index = 3;
-            this.menuItem3.Text = "Move sender to Pending";
-            this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
+            this.pendingCMI.Index = 3;
+            this.pendingCMI.Text = "Move sender to Pending";
+            this.pendingCMI.Click += new System.EventHandler(this.pendingCMI_Click);
             // 
             // subjectFilterMI
             // 
@@ -360,56 +360,56 @@ namespace LumiSoft.Net.POP3.Client
             // mainMenu1
             // 
             this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                this.menuItem4,
-                this.menuItem11,
+                this.fileMI,
+                this.editMI,
                 this.optionsMI,
-                this.menuItem7,
-                this.menuItem17,
-                this.menuItem6});
+                this.toolsMI,
+                this.actionsMI,
+                this.helpMI});
             // 
-            // menuItem4
+            // fileMI
             // 
-            this.menuItem4.Index = 0;
-            this.menuItem4.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                this.menuItem14,
-                this.menuItem15,
-                this.menuItem5});
-            this.menuItem4.Text = "&File";
+            this.fileMI.Index = 0;
+            this.fileMI.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                this.hideMI,
+                this.turningOffMI,
+                this.exitMI});
+            this.fileMI.Text = "&File";
             // 
-            // menuItem14
+            // hideMI
             // 
-            this.menuItem14.Index = 0;
-            this.menuItem14.Text = "Hide";
-            this.menuItem14.Click += new System.EventHandler(this.menuItem14_Click);
+            this.hideMI.Index = 0;
+            this.hideMI.Text = "Hide";
+            this.hideMI.Click += new System.EventHandler(this.hideMI_Click);
             // 
-            // menuItem15
+            // turningOffMI
             // 
-            this.menuItem15.Index = 1;
-            this.menuItem15.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                this.menuItem16});
-            this.menuItem15.Text = "Turning off";
+            this.turningOffMI.Index = 1;
+            this.turningOffMI.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                this.turnOffHintMI});
+            this.turningOffMI.Text = "Turning off";
             // 
-            // menuItem16
+            // turnOffHintMI
             // 
-            this.menuItem16.Index = 0;
-            this.menuItem16.Text = "Use Knock Settings to Turn this feature off";
+            this.turnOffHintMI.Index = 0;
+            this.turnOffHintMI.Text = "Use Knock Settings to Turn this feature off";
             // 
-            // menuItem5
+            // exitMI
             // 
-            this.menuItem5.Index = 2;
-            this.menuItem5.Text = "E&xit";
-            this.menuItem5.Click += new System.EventHandler(this.menuItem5_Click);
+            this.exitMI.Index = 2;
+            this.exitMI.Text = "E&xit";
+            this.exitMI.Click += new System.EventHandler(this.exitMI_Click);
             // 
-            // menuItem11
+            // editMI
             // 
-            this.menuItem11.Index = 1;
-            this.menuItem11.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.editMI.Index = 1;
+            this.editMI.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                 this.CopyMI,
                 this.pasteMI,
                 this.clearTextMI,
-                this.menuItem12,
-                this.menuItem13});
-            this.menuItem11.Text = "&Edit";
+                this.findMMI,
+                this.findNextMMI});
+            this.editMI.Text = "&Edit";
             // 
             // CopyMI
             // 
@@ -429,17 +429,17 @@ namespace LumiSoft.Net.POP3.Client
             this.clearTextMI.Text = "&Clear Text";
             this.clearTextMI.Click += new System.EventHandler(this.clearTextMI_Click);
             // 
-            // menuItem12
+            // findMMI
             // 
-            this.menuItem12.Index = 3;
-            this.menuItem12.Text = "Find selected text";
-            this.menuItem12.Click += new System.EventHandler(this.findMI_Click);
+            this.findMMI.Index = 3;
+            this.findMMI.Text = "Find selected text";
+            this.findMMI.Click += new System.EventHandler(this.findMI_Click);
             // 
-            // menuItem13
+            // findNextMMI
             // 
-            this.menuItem13.Index = 4;
-            this.menuItem13.Text = "Find next  F3";
-            this.menuItem13.Click += new System.EventHandler(this.findNextMI_Click);
+            this.findNextMMI.Index = 4;
+            this.findNextMMI.Text = "Find next  F3";
+            this.findNextMMI.Click += new System.EventHandler(this.findNextMI_Click);
             // 
             // optionsMI
             // 
@@ -490,19 +490,19 @@ namespace LumiSoft.Net.POP3.Client
             this.newSendersMI.Text = "New Senders";
             this.newSendersMI.Click += new System.EventHandler(this.newSendersMI_Click);
             // 
-            // menuItem7
+            // toolsMI
             // 
-            this.menuItem7.Index = 3;
-            this.menuItem7.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                this.menuItem8,
+            this.toolsMI.Index = 3;
+            this.toolsMI.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                this.resetCounterMI,
                 this.knockUtilitesMI});
-            this.menuItem7.Text = "Tools";
+            this.toolsMI.Text = "Tools";
             // 
-            // menuItem8
+            // resetCounterMI
             // 
-            this.menuItem8.Index = 0;
-            this.menuItem8.Text = "Reset Counter";
-            this.menuItem8.Click += new System.EventHandler(this.menuItem8_Click);
+            this.resetCounterMI.Index = 0;
+            this.resetCounterMI.Text = "Reset Counter";
+            this.resetCounterMI.Click += new System.EventHandler(this.resetCounterMI_Click);
             // 
             // knockUtilitesMI
             // 
@@ -510,15 +510,15 @@ namespace LumiSoft.Net.POP3.Client
             this.knockUtilitesMI.Text = "Knock Utilities";
             this.knockUtilitesMI.Click += new System.EventHandler(this.knockUtilitesMI_Click);
             // 
-            // menuItem17
+            // actionsMI
             // 
-            this.menuItem17.Index = 4;
-            this.menuItem17.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.actionsMI.Index = 4;
+            this.actionsMI.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                 this.acceptOneEmailMI,
                 this.denyMI,
                 this.acceptMMI,
                 this.pendingMMI});
-            this.menuItem17.Text = "Actions";
+            this.actionsMI.Text = "Actions";
             // 
             // acceptOneEmailMI
             // 
@@ -544,25 +544,25 @@ namespace LumiSoft.Net.POP3.Client
             this.pendingMMI.Text = "Move sender to Pending";
             this.pendingMMI.Click += new System.EventHandler(this.pendingButton_Click);
             // 
-            // menuItem6
+            // helpMI
             // 
-            this.menuItem6.Index = 5;
-            this.menuItem6.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                this.menuItem9,
-                this.menuItem10});
-            this.menuItem6.Text = "&Help";
+            this.helpMI.Index = 5;
+            this.helpMI.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                this.helpFilesMI,
+                this.aboutMI});
+            this.helpMI.Text = "&Help";
             // 
-            // menuItem9
+            // helpFilesMI
             // 
-            this.menuItem9.Index = 0;
-            this.menuItem9.Text = "&Help";
-            this.menuItem9.Click += new System.EventHandler(this.menuItem9_Click);
+            this.helpFilesMI.Index = 0;
+            this.helpFilesMI.Text = "&Help";
+            this.helpFilesMI.Click += new System.EventHandler(this.helpFilesMI_Click);
             // 
-            // menuItem10
+            // aboutMI
             // 
-            this.menuItem10.Index = 1;
-            this.menuItem10.Text = "&About";
-            this.menuItem10.Click += new System.EventHandler(this.menuItem10_Click);
+            this.aboutMI.Index = 1;
+            this.aboutMI.Text = "&About";
+            this.aboutMI.Click += new System.EventHandler(this.aboutMI_Click);
             // 
             // addressBox
             // 
@@ -714,99 +714,99 @@ namespace LumiSoft.Net.POP3.Client
             this.displayTimeUD.TextChanged += new System.EventHandler(this.displayTimeUD_ValueChanged);
             this.displayTimeUD.ValueChanged += new System.EventHandler(this.displayTimeUD_ValueChanged);
             // 
-            // groupBox4
+            // statusGroupBox
             // 
-            this.groupBox4.Controls.Add(this.userInfo);
-            this.groupBox4.Controls.Add(this.timeLeft);
-            this.groupBox4.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.groupBox4.Location = new System.Drawing.Point(0, 233);
-            this.groupBox4.Name = "groupBox4";
-            this.groupBox4.Size = new System.Drawing.Size(424, 40);
-            this.groupBox4.TabIndex = 15;
-            this.groupBox4.TabStop = false;
+            this.statusGroupBox.Controls.Add(this.userInfo);
+            this.statusGroupBox.Controls.Add(this.timeLeft);
+            this.statusGroupBox.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.statusGroupBox.Location = new System.Drawing.Point(0, 233);
+            this.statusGroupBox.Name = "statusGroupBox";
+            this.statusGroupBox.Size = new System.Drawing.Size(424, 40);
+            this.statusGroupBox.TabIndex = 15;
+            this.statusGroupBox.TabStop = false;
             // 
-            // groupBox1
+            // addressesGroupBox
             // 
-            this.groupBox1.Controls.Add(this.addressBox);
-            this.groupBox1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.groupBox1.Location = new System.Drawing.Point(181, 0);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new System.Drawing.Size(243, 64);
-            this.groupBox1.TabIndex = 12;
-            this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "Addresses";
+            this.addressesGroupBox.Controls.Add(this.addressBox);
+            this.addressesGroupBox.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.addressesGroupBox.Location = new System.Drawing.Point(181, 0);
+            this.addressesGroupBox.Name = "addressesGroupBox";
+            this.addressesGroupBox.Size = new System.Drawing.Size(243, 64);
+            this.addressesGroupBox.TabIndex = 12;
+            this.addressesGroupBox.TabStop = false;
+            this.addressesGroupBox.Text = "Addresses";
             // 
-            // groupBox2
+            // actionsGroupBox
             // 
-            this.groupBox2.Controls.Add(this.nextButton);
-            this.groupBox2.Controls.Add(this.addToSubjectFilterButton);
-            this.groupBox2.Controls.Add(this.onceButton);
-            this.groupBox2.Controls.Add(this.denyButton);
-            this.groupBox2.Controls.Add(this.acceptButton);
-            this.groupBox2.Controls.Add(this.pendingButton);
-            this.groupBox2.Dock = System.Windows.Forms.DockStyle.Left;
-            this.groupBox2.Location = new System.Drawing.Point(0, 0);
-            this.groupBox2.Name = "groupBox2";
-            this.groupBox2.Size = new System.Drawing.Size(181, 64);
-            this.groupBox2.TabIndex = 13;
-            this.groupBox2.TabStop = false;
-            this.groupBox2.Text = "Actions";
+            this.actionsGroupBox.Controls.Add(this.nextButton);
+            this.actionsGroupBox.Controls.Add(this.addToSubjectFilterButton);
+            this.actionsGroupBox.Controls.Add(this.onceButton);
+            this.actionsGroupBox.Controls.Add(this.denyButton);
+            this.actionsGroupBox.Controls.Add(this.acceptButton);
+            this.actionsGroupBox.Controls.Add(this.pendingButton);
+            this.actionsGroupBox.Dock = System.Windows.Forms.DockStyle.Left;
+            this.actionsGroupBox.Location = new System.Drawing.Point(0, 0);
+            this.actionsGroupBox.Name = "actionsGroupBox";
+            this.actionsGroupBox.Size = new System.Drawing.Size(181, 64);
+            this.actionsGroupBox.TabIndex = 13;
+            this.actionsGroupBox.TabStop = false;
+            this.actionsGroupBox.Text = "Actions";
             // 
-            // groupBox3
+            // displayOptionsGroupBox
             // 
-            this.groupBox3.Controls.Add(this.exitButton);
-            this.groupBox3.Controls.Add(this.hideButton);
-            this.groupBox3.Controls.Add(this.hideEnableButton);
-            this.groupBox3.Controls.Add(this.displayTimeUD);
-            this.groupBox3.Dock = System.Windows.Forms.DockStyle.Right;
-            this.groupBox3.Location = new System.Drawing.Point(304, 0);
-            this.groupBox3.Name = "groupBox3";
-            this.groupBox3.Size = new System.Drawing.Size(120, 64);
-            this.groupBox3.TabIndex = 14;
-            this.groupBox3.TabStop = false;
-            this.groupBox3.Text = "Display Options";
+            this.displayOptionsGroupBox.Controls.Add(this.exitButton);
+            this.displayOptionsGroupBox.Controls.Add(this.hideButton);
+            this.displayOptionsGroupBox.Controls.Add(this.hideEnableButton);
+            this.displayOptionsGroupBox.Controls.Add(this.displayTimeUD);
+            this.displayOptionsGroupBox.Dock = System.Windows.Forms.DockStyle.Right;
+            this.displayOptionsGroupBox.Location = new System.Drawing.Point(304, 0);
+            this.displayOptionsGroupBox.Name = "displayOptionsGroupBox";
+            this.displayOptionsGroupBox.Size = new System.Drawing.Size(120, 64);
+            this.displayOptionsGroupBox.TabIndex = 14;
+            this.displayOptionsGroupBox.TabStop = false;
+            this.displayOptionsGroupBox.Text = "Display Options";
             // 
-            // panel2
+            // mainPanel
             // 
-            this.panel2.Controls.Add(this.panel1);
-            this.panel2.Controls.Add(this.panel3);
-            this.panel2.Controls.Add(this.groupBox4);
-            this.panel2.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.panel2.Location = new System.Drawing.Point(0, 0);
-            this.panel2.Name = "panel2";
-            this.panel2.Size = new System.Drawing.Size(424, 273);
-            this.panel2.TabIndex = 17;
-            this.panel2.Paint += new System.Windows.Forms.PaintEventHandler(this.panel2_Paint);
+            this.mainPanel.Controls.Add(this.logPanel);
+            this.mainPanel.Controls.Add(this.controlsPanel);
+            this.mainPanel.Controls.Add(this.statusGroupBox);
+            this.mainPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.mainPanel.Location = new System.Drawing.Point(0, 0);
+            this.mainPanel.Name = "mainPanel";
+            this.mainPanel.Size = new System.Drawing.Size(424, 273);
+            this.mainPanel.TabIndex = 17;
+            this.mainPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.mainPanel_Paint);
             // 
-            // panel1
+            // logPanel
             // 
-            this.panel1.Controls.Add(this.loggingBox);
-            this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.panel1.DockPadding.Left = 8;
-            this.panel1.DockPadding.Right = 8;
-            this.panel1.DockPadding.Top = 8;
-            this.panel1.Location = new System.Drawing.Point(0, 64);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(424, 169);
-            this.panel1.TabIndex = 17;
+            this.logPanel.Controls.Add(this.loggingBox);
+            this.logPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.logPanel.DockPadding.Left = 8;
+            this.logPanel.DockPadding.Right = 8;
+            this.logPanel.DockPadding.Top = 8;
+            this.logPanel.Location = new System.Drawing.Point(0, 64);
+            this.logPanel.Name = "logPanel";
+            this.logPanel.Size = new System.Drawing.Size(424, 169);
+            this.logPanel.TabIndex = 17;
             // 
-            // panel3
+            // controlsPanel
             // 
-            this.panel3.Controls.Add(this.groupBox3);
-            this.panel3.Controls.Add(this.groupBox1);
-            this.panel3.Controls.Add(this.groupBox2);
-            this.panel3.Dock = System.Windows.Forms.DockStyle.Top;
-            this.panel3.Location = new System.Drawing.Point(0, 0);
-            this.panel3.Name = "panel3";
-            this.panel3.Size = new System.Drawing.Size(424, 64);
-            this.panel3.TabIndex = 16;
+            this.controlsPanel.Controls.Add(this.displayOptionsGroupBox);
+            this.controlsPanel.Controls.Add(this.addressesGroupBox);
+            this.controlsPanel.Controls.Add(this.actionsGroupBox);
+            this.controlsPanel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.controlsPanel.Location = new System.Drawing.Point(0, 0);
+            this.controlsPanel.Name = "controlsPanel";
+            this.controlsPanel.Size = new System.Drawing.Size(424, 64);
+            this.controlsPanel.TabIndex = 16;
             // 
             // LoggingInfo
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(424, 273);
-            this.Controls.Add(this.panel2);
+            this.Controls.Add(this.mainPanel);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Location = new System.Drawing.Point(0, 110);
             this.MaximizeBox = false;
@@ -822,26 +822,26 @@ namespace LumiSoft.Net.POP3.Client
             this.MouseLeave += new System.EventHandler(this.LoggingInfo_MouseLeave);
             ((System.ComponentModel.ISupportInitialize)(this.timer1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.displayTimeUD)).EndInit();
-            this.groupBox4.ResumeLayout(false);
-            this.groupBox1.ResumeLayout(false);
-            this.groupBox2.ResumeLayout(false);
-            this.groupBox3.ResumeLayout(false);
-            this.panel2.ResumeLayout(false);
-            this.panel1.ResumeLayout(false);
-            this.panel3.ResumeLayout(false);
+            this.statusGroupBox.ResumeLayout(false);
+            this.addressesGroupBox.ResumeLayout(false);
+            this.actionsGroupBox.ResumeLayout(false);
+            this.displayOptionsGroupBox.ResumeLayout(false);
+            this.mainPanel.ResumeLayout(false);
+            this.logPanel.ResumeLayout(false);
+            this.controlsPanel.ResumeLayout(false);
             this.ResumeLayout(false);
         }
 
         private void acceptButton_Click(object sender, EventArgs e)
         {
-            string str = this.loggingBox.SelectedText.Trim();
-            if (this.changeSenderStatus(str, 100))
+            string address = this.loggingBox.SelectedText.Trim();
+            if (this.changeSenderStatus(address, ACCEPT))
             {
-                this.userInfo.Text = "Address " + str + " changed to Accept";
+                this.userInfo.Text = "Address " + address + " changed to Accept";
             }
             else
             {
-                this.userInfo.Text = "No action taken for " + str;
+                this.userInfo.Text = "No action taken for " + address;
             }
         }
 
@@ -859,7 +859,7 @@ namespace LumiSoft.Net.POP3.Client
         /// <summary>
         /// Wired to Enter, so the list is rebuilt from the current log each time the box gets
         /// focus. Addresses are trimmed, deduplicated and sorted. num starts at 1 and adding stops
-        /// at 0x63 (99), so at most 98 distinct addresses are listed.
+        /// at 99, so at most 98 distinct addresses are listed.
         /// </summary>
         private void addressBox_Click(object sender, EventArgs e)
         {
@@ -867,22 +867,22 @@ namespace LumiSoft.Net.POP3.Client
             this.addressBox.Items.Clear();
             ArrayList list = new ArrayList();
             string pattern = @"[\w-\.]+@([\w-]+\.)+[\w-]+";
-            MatchCollection matchs = Regex.Matches(this.loggingBox.Text, pattern);
-            if (matchs.Count > 0)
+            MatchCollection matches = Regex.Matches(this.loggingBox.Text, pattern);
+            if (matches.Count > 0)
             {
                 int num = 1;
-                foreach (Match match in matchs)
+                foreach (Match match in matches)
                 {
-                    if (!list.Contains(match.ToString().Trim()) && (num < 0x63))
+                    if (!list.Contains(match.ToString().Trim()) && (num < 99))
                     {
                         list.Add(match.ToString().Trim());
                         num++;
                     }
                 }
                 list.Sort();
-                foreach (string str2 in list)
+                foreach (string address in list)
                 {
-                    this.addressBox.Items.Add(str2);
+                    this.addressBox.Items.Add(address);
                 }
             }
             else
@@ -920,7 +920,9 @@ namespace LumiSoft.Net.POP3.Client
             // buttons.
             if ((this.loggingBox.SelectedText.Length > 0) && (this.loggingBox.SelectedText.IndexOf("@") < 0))
             {
-                new Subjects { MyDataPath = this.myDataPath, AddPhrase = this.loggingBox.SelectedText.Trim() };
+                Subjects subjects = new Subjects();
+                subjects.MyDataPath = this.myDataPath;
+                subjects.AddPhrase = this.loggingBox.SelectedText.Trim();
                 this.userInfo.Text = this.loggingBox.SelectedText.Trim() + " -- was added to subject filter";
             }
             else
@@ -960,17 +962,17 @@ namespace LumiSoft.Net.POP3.Client
 
         /// <summary>
         /// Acts only on a single token with an "@" that is not the first character. Returns true
-        /// only if at least one row was updated. Status 100 (accept) and 600 (accept once) also
-        /// raise resetAll. Database errors propagate to the calling click handler.
+        /// only if at least one row was updated. ACCEPT and ACCEPTONCE also raise
+        /// resetAll. Database errors propagate to the calling click handler.
         /// </summary>
         private bool changeSenderStatus(string address, int status)
         {
             // The connection string is rebuilt on each call so Data Source follows myDataPath, not
             // the fixed path set in InitializeComponent.
             this.logBoxConnection.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Password=\"\";User ID=Admin;Data Source=" + this.myDataPath + "knockitV2.mdb;Mode=Share Deny None;Extended Properties=\"\";Jet OLEDB:System database=\"\";Jet OLEDB:Registry Path=\"\";Jet OLEDB:Database Password=\"\";Jet OLEDB:Engine Type=5;Jet OLEDB:Database Locking Mode=1;Jet OLEDB:Global Partial Bulk Ops=2;Jet OLEDB:Global Bulk Transactions=1;Jet OLEDB:New Database Password=\"\";Jet OLEDB:Create System Database=False;Jet OLEDB:Encrypt Database=False;Jet OLEDB:Don't Copy Locale on Compact=False;Jet OLEDB:Compact Without Replica Repair=False;Jet OLEDB:SFP=False";
-            bool flag = false;
-            string[] strArray = address.Split(new char[] { ' ' });
-            if ((address.IndexOf("@") > 0) && (strArray.Length == 1))
+            bool updated = false;
+            string[] tokens = address.Split(new char[] { ' ' });
+            if ((address.IndexOf("@") > 0) && (tokens.Length == 1))
             {
                 // status is an int, so only digits go between the quotes and the column gets the
                 // code as text. The address goes in as a parameter.
@@ -978,15 +980,13 @@ namespace LumiSoft.Net.POP3.Client
                 this.logBoxConnection.Open();
                 try
                 {
-                    OleDbCommand command = new OleDbCommand(cmdText, this.logBoxConnection) {
-                        CommandText = cmdText
-                    };
+                    OleDbCommand command = new OleDbCommand(cmdText, this.logBoxConnection);
                     command.Parameters.AddWithValue("@emailAddress", address);
                     if (command.ExecuteNonQuery() > 0)
                     {
-                        flag = true;
+                        updated = true;
                     }
-                    if (flag && ((status == 100) || (status == 600)))
+                    if (updated && ((status == ACCEPT) || (status == ACCEPTONCE)))
                     {
                         this.resetAll = true;
                     }
@@ -996,7 +996,7 @@ namespace LumiSoft.Net.POP3.Client
                     this.logBoxConnection.Close();
                 }
             }
-            return flag;
+            return updated;
         }
 
         /// <summary>
@@ -1012,7 +1012,6 @@ namespace LumiSoft.Net.POP3.Client
         private void CopyMI_Click(object sender, EventArgs e)
         {
             base.BringToFront();
-            string text = this.loggingBox.SelectedText.Trim();
             Clipboard.SetDataObject(this.loggingBox.SelectedText.Trim());
         }
 
@@ -1024,14 +1023,14 @@ namespace LumiSoft.Net.POP3.Client
 
         private void denyButton_Click(object sender, EventArgs e)
         {
-            string str = this.loggingBox.SelectedText.Trim();
-            if (this.changeSenderStatus(str, 200))
+            string address = this.loggingBox.SelectedText.Trim();
+            if (this.changeSenderStatus(address, DENY))
             {
-                this.userInfo.Text = "Address " + str + " changed to Deny";
+                this.userInfo.Text = "Address " + address + " changed to Deny";
             }
             else
             {
-                this.userInfo.Text = "No action taken for " + str;
+                this.userInfo.Text = "No action taken for " + address;
             }
         }
 
@@ -1054,8 +1053,7 @@ namespace LumiSoft.Net.POP3.Client
         private void findMI_Click(object sender, EventArgs e)
         {
             base.BringToFront();
-            string testString = this.loggingBox.SelectedText.Trim();
-            this.findSelectedText(testString);
+            this.findSelectedText(this.loggingBox.SelectedText.Trim());
         }
 
         /// <summary>
@@ -1102,8 +1100,7 @@ namespace LumiSoft.Net.POP3.Client
         private System.Data.DataRow getNewSettingRow(DataSet ds, string settingName, string newValue)
         {
             System.Data.DataRow row = ds.Tables["setting"].NewRow();
-            int num = ds.Tables["setting"].Rows.Count + 1;
-            row["ID"] = num.ToString();
+            row["ID"] = (ds.Tables["setting"].Rows.Count + 1).ToString();
             row["name"] = settingName;
             row["value"] = newValue;
             return row;
@@ -1140,8 +1137,8 @@ namespace LumiSoft.Net.POP3.Client
         {
             // The install folder is the part of myDataPath before the first "Data". "C:\App\Data\"
             // gives "C:\App\". A path without "Data" makes Substring throw.
-            string str = this.myDataPath.Substring(0, this.myDataPath.IndexOf("Data"));
-            ProcessStartInfo startInfo = new ProcessStartInfo { WorkingDirectory = str, FileName = str + @"KnockUtilities.exe" };
+            string installFolder = this.myDataPath.Substring(0, this.myDataPath.IndexOf("Data"));
+            ProcessStartInfo startInfo = new ProcessStartInfo { WorkingDirectory = installFolder, FileName = installFolder + @"KnockUtilities.exe" };
             Process.Start(startInfo);
         }
 
@@ -1207,10 +1204,10 @@ namespace LumiSoft.Net.POP3.Client
         private void LoggingInfo_Activated(object sender, EventArgs e)
         {
             this.Left = 0;
-            this.Top = 0x5a;
+            this.Top = 90;
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
-            string[] strArray = executingAssembly.FullName.Split(new char[] { ',' });
-            this.loggingBox.Text = strArray[1];
+            string[] nameParts = executingAssembly.FullName.Split(new char[] { ',' });
+            this.loggingBox.Text = nameParts[1];
             this.timeLeftCounter = this.defaultInterval;
             this.TimeLeft = this.defaultInterval;
         }
@@ -1240,15 +1237,15 @@ namespace LumiSoft.Net.POP3.Client
 
         private void LoggingInfo_Load(object sender, EventArgs e)
         {
-            // The form is placed at 20, 90 (0x5a) on each load.
+            // The form is placed at 20, 90 on each load.
             this.Left = 20;
-            this.Top = 0x5a;
+            this.Top = 90;
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
             // In an assembly full name, the piece after the first comma is the Version part.
-            string[] strArray = executingAssembly.FullName.Split(new char[] { ',' });
-            string str = strArray[1].Replace("=", " = ");
-            str = str.Replace("=", " = ");
-            this.loggingBox.Text = "Thanks for using KnockKnock " + str + "\r\n\r\nClick anywhere in this window to increase the display time \r\n\r\nKnockKnock has ASI (Anti Spam Intelligence), and learns as you use it.\r\n\r\nQuick control allows you to quickly change the status of a sender\r\n\r\nFor more information click Help  above or check out our website\r\nhttp://www.mail-filter.example  for the latest information\r\n\r\n";
+            string[] nameParts = executingAssembly.FullName.Split(new char[] { ',' });
+            string version = nameParts[1].Replace("=", " = ");
+            version = version.Replace("=", " = ");
+            this.loggingBox.Text = "Thanks for using KnockKnock " + version + "\r\n\r\nClick anywhere in this window to increase the display time \r\n\r\nKnockKnock has ASI (Anti Spam Intelligence), and learns as you use it.\r\n\r\nQuick control allows you to quickly change the status of a sender\r\n\r\nFor more information click Help  above or check out our website\r\nhttp://www.mail-filter.example  for the latest information\r\n\r\n";
             this.timeLeftCounter = this.defaultInterval;
             this.TimeLeft = this.defaultInterval;
             this.loggingBox.AppendText(" ");
@@ -1275,47 +1272,47 @@ namespace LumiSoft.Net.POP3.Client
         {
         }
 
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void acceptCMI_Click(object sender, EventArgs e)
         {
             this.acceptButton.PerformClick();
         }
 
-        private void menuItem10_Click(object sender, EventArgs e)
+        private void aboutMI_Click(object sender, EventArgs e)
         {
             AboutBoxPop pop = new AboutBoxPop();
-            DialogResult result = pop.ShowDialog(this);
+            pop.ShowDialog(this);
         }
 
-        private void menuItem14_Click(object sender, EventArgs e)
+        private void hideMI_Click(object sender, EventArgs e)
         {
             this.hideButton.PerformClick();
         }
 
-        private void menuItem2_Click(object sender, EventArgs e)
+        private void denyCMI_Click(object sender, EventArgs e)
         {
             this.denyButton.PerformClick();
         }
 
-        private void menuItem3_Click(object sender, EventArgs e)
+        private void pendingCMI_Click(object sender, EventArgs e)
         {
             this.pendingButton.PerformClick();
         }
 
-        private void menuItem5_Click(object sender, EventArgs e)
+        private void exitMI_Click(object sender, EventArgs e)
         {
             this.exitButton.PerformClick();
         }
 
-        private void menuItem8_Click(object sender, EventArgs e)
+        private void resetCounterMI_Click(object sender, EventArgs e)
         {
             this.resetAll = true;
         }
 
-        private void menuItem9_Click(object sender, EventArgs e)
+        private void helpFilesMI_Click(object sender, EventArgs e)
         {
             // Same install-folder rule as the Knock Utilities item.
-            string str = this.myDataPath.Substring(0, this.myDataPath.IndexOf("Data"));
-            ProcessStartInfo startInfo = new ProcessStartInfo { FileName = str + @"HelpFiles.chm", WorkingDirectory = str };
+            string installFolder = this.myDataPath.Substring(0, this.myDataPath.IndexOf("Data"));
+            ProcessStartInfo startInfo = new ProcessStartInfo { FileName = installFolder + @"HelpFiles.chm", WorkingDirectory = installFolder };
             Process.Start(startInfo);
         }
 
@@ -1341,18 +1338,18 @@ namespace LumiSoft.Net.POP3.Client
 
         private void onceButton_Click(object sender, EventArgs e)
         {
-            string str = this.loggingBox.SelectedText.Trim();
-            if (this.changeSenderStatus(str, 600))
+            string address = this.loggingBox.SelectedText.Trim();
+            if (this.changeSenderStatus(address, ACCEPTONCE))
             {
-                this.userInfo.Text = str + " changed to Accept Once";
+                this.userInfo.Text = address + " changed to Accept Once";
             }
             else
             {
-                this.userInfo.Text = "No action taken for " + str;
+                this.userInfo.Text = "No action taken for " + address;
             }
         }
 
-        private void panel2_Paint(object sender, PaintEventArgs e)
+        private void mainPanel_Paint(object sender, PaintEventArgs e)
         {
         }
 
@@ -1363,14 +1360,14 @@ namespace LumiSoft.Net.POP3.Client
 
         private void pendingButton_Click(object sender, EventArgs e)
         {
-            string str = this.loggingBox.SelectedText.Trim();
-            if (this.changeSenderStatus(str, 300))
+            string address = this.loggingBox.SelectedText.Trim();
+            if (this.changeSenderStatus(address, PENDING))
             {
-                this.userInfo.Text = "Address " + str + " changed to Pending";
+                this.userInfo.Text = "Address " + address + " changed to Pending";
             }
             else
             {
-                this.userInfo.Text = "No action taken for " + str;
+                this.userInfo.Text = "No action taken for " + address;
             }
         }
 
@@ -1501,11 +1498,10 @@ namespace LumiSoft.Net.POP3.Client
 
         private void timer1_Elapsed(object sender, ElapsedEventArgs e)
         {
-            int num;
             // Post-decrement: num holds the value before the decrement. With a counter of 2 the
             // label shows 1, then 0, and the window hides on the third tick. A start value of N
             // therefore gives N+1 ticks.
-            this.timeLeftCounter = (num = this.timeLeftCounter) - 1;
+            int num = this.timeLeftCounter--;
             if (num <= 0)
             {
                 this.timer1.Stop();
@@ -1707,9 +1703,9 @@ namespace LumiSoft.Net.POP3.Client
         {
             get
             {
-                bool flag = this.resetDisplay;
+                bool reset = this.resetDisplay;
                 this.resetDisplay = false;
-                return flag;
+                return reset;
             }
         }
 
