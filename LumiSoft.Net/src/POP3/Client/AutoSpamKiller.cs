@@ -425,7 +425,7 @@ namespace LumiSoft.Net.POP3.Client
 		{
 			if(key.Length > 0)
 			{
-				string [] stringArray = key.Split((Char)' ');
+				string [] stringArray = key.Split(' ');
 				for(int i=0;i<stringArray.Length;i++) 
 				{
 					if(stringArray[i] != "none") 
@@ -451,7 +451,7 @@ namespace LumiSoft.Net.POP3.Client
 		{
 			if(key.Trim().Length > 0) 
 			{
-				string [] words = key.Split((Char)' ');
+				string [] words = key.Split(' ');
 				for(int i=0;i<words.Length;i++)
 				{
 					words[i] = words[i].Trim();
@@ -513,11 +513,11 @@ namespace LumiSoft.Net.POP3.Client
 				if(server.IndexOf("@") > 0) 
 				{
 					
-					string [] servers = server.Split((Char)'@');
+					string [] servers = server.Split('@');
 					server = servers[1].Trim();
 					retSender = servers[0];
 				}
-				string [] tokens = server.Split((Char)'.');
+				string [] tokens = server.Split('.');
 				if(tokens.Length-1 >= 0)
 				{
 					root = tokens[tokens.Length-1].Trim();
@@ -660,8 +660,7 @@ namespace LumiSoft.Net.POP3.Client
 			// IpAddresses is not trimmed here. checkIpAddresses compares the whole string with
 			// "none", so " none" with a space would be split and looked up.
 			if(currentEmail.IpAddresses.Length > 0) this.checkIpAddresses(currentEmail.IpAddresses);
-			double p = this.computeEmailP();
-			return p;
+			return this.computeEmailP();
 		}
 		/// <summary>
 		/// Looks up each space-separated address in the IP tables. Empty items are ignored by
@@ -686,17 +685,16 @@ namespace LumiSoft.Net.POP3.Client
 		/// </summary>
 		private double computeEmailP() 
 		{	
-			double logSpam;
-			double logNotSpam;
+			double spamProduct;
+			double notSpamProduct;
 			double probX = 0;
 			double verySmallNumber = .0000001;
-			probX = 0;
 			int nTokens = myProbList.Count;
 			
 			if(nTokens >= pTokenLimit) 
 			{
-				logSpam = (double)1;
-				logNotSpam = (double)1;
+				spamProduct = 1;
+				notSpamProduct = 1;
 				// Sorting in descending order does not change the products, because multiplication
 				// does not depend on order. All nTokens values are used.
 				myProbList.Sort();
@@ -704,19 +702,19 @@ namespace LumiSoft.Net.POP3.Client
 				
 				for(int i=0;i<nTokens;i++) 
 				{
-					logSpam = logSpam * (double)myProbList[i];
-					logNotSpam = logNotSpam * (double)(1-(double)myProbList[i]);
+					spamProduct = spamProduct * (double)myProbList[i];
+					notSpamProduct = notSpamProduct * (1-(double)myProbList[i]);
 					// Both products are scaled by the same factor before they fall to 1e-7, so
 					// their ratio, and the result, stays as it is however many tokens there are.
-					if((logSpam+logNotSpam) <= verySmallNumber)
+					if((spamProduct+notSpamProduct) <= verySmallNumber)
 					{
-						double scale = logSpam+logNotSpam;
-						logSpam = logSpam/scale;
-						logNotSpam = logNotSpam/scale;
+						double scale = spamProduct+notSpamProduct;
+						spamProduct = spamProduct/scale;
+						notSpamProduct = notSpamProduct/scale;
 					}
 				}
 				
-				if((logSpam+logNotSpam) > verySmallNumber) probX = logSpam/(logSpam+logNotSpam);
+				if((spamProduct+notSpamProduct) > verySmallNumber) probX = spamProduct/(spamProduct+notSpamProduct);
 				else probX = 1;
 			}
 			if(probX > 1) probX = 1;
@@ -736,9 +734,9 @@ namespace LumiSoft.Net.POP3.Client
 			if(subject.Length > 0) 
 			{
 				string [] subList = subject.Split(' ');
-				foreach(string token3 in subList) 
+				foreach(string word in subList) 
 				{
-					token = token3.Trim();
+					token = word.Trim();
 					string lowerToken = token.ToLower();
 					if(token.Length > 0) {
 						MyProb myp = new MyProb();
@@ -770,7 +768,6 @@ namespace LumiSoft.Net.POP3.Client
 				myp.GoodEmailCount = totalAcceptEmails;
 				myp.SpamEmailCount = totalDenyEmails;
 				string lowerToken = key.ToLower();
-				double prob;
 				
 				switch(table) 
 				{
@@ -827,8 +824,7 @@ namespace LumiSoft.Net.POP3.Client
 						if(returnSenders.Contains(key)) myp.SpamCount = (int)returnSenders[key];
 						break;
 					}
-				prob = myp.GetP;
-				myProbList.Add(prob);
+				myProbList.Add(myp.GetP);
 				}
 				
 		}
@@ -849,11 +845,11 @@ namespace LumiSoft.Net.POP3.Client
 				if(server.IndexOf("@") > 0) 
 				{
 					
-					string [] servers = server.Split((Char)'@');
+					string [] servers = server.Split('@');
 					server = servers[1].Trim();
 					retSender = servers[0];
 				}
-				string [] tokens = server.Split((Char)'.');
+				string [] tokens = server.Split('.');
 				if(tokens.Length-1 >=0) root = tokens[tokens.Length-1].Trim();
 				if(tokens.Length-2 >=0) first = tokens[tokens.Length-2].Trim();
 				if(tokens.Length-3 >= 0) 
