@@ -513,9 +513,9 @@ namespace LumiSoft.Net.POP3.Client
 				if(server.IndexOf("@") > 0) 
 				{
 					
-					string [] servers = server.Split('@');
-					server = servers[1].Trim();
-					retSender = servers[0];
+					string [] addressParts = server.Split('@');
+					server = addressParts[1].Trim();
+					retSender = addressParts[0];
 				}
 				string [] tokens = server.Split('.');
 				if(tokens.Length-1 >= 0)
@@ -845,9 +845,9 @@ namespace LumiSoft.Net.POP3.Client
 				if(server.IndexOf("@") > 0) 
 				{
 					
-					string [] servers = server.Split('@');
-					server = servers[1].Trim();
-					retSender = servers[0];
+					string [] addressParts = server.Split('@');
+					server = addressParts[1].Trim();
+					retSender = addressParts[0];
 				}
 				string [] tokens = server.Split('.');
 				if(tokens.Length-1 >=0) root = tokens[tokens.Length-1].Trim();

@@ -94,8 +94,7 @@ namespace LumiSoft.Net.POP3.Client
             set
             {
                 this.returnPath = "None";
-                string lessThan = value.Replace('<', ' ');
-                string myString = lessThan.Replace('>', ' ');
+                string myString = value.Replace('<', ' ').Replace('>', ' ');
                 myString = myString.ToLower().Trim();
                 string[] theArray = value.Split(' ');
                 if (theArray != null && theArray.Length >= 1)
