@@ -13,26 +13,22 @@ namespace Push
         {
             Console.OutputEncoding = System.Text.Encoding.UTF8;
             Environment.SetEnvironmentVariable("needDetails", "true");
-            Console.OutputEncoding = System.Text.Encoding.UTF8;
-            Environment.SetEnvironmentVariable("needDetails", "true");
             Console.WriteLine("Hello Push!");
 
             Console.WriteLine(server);
             // A new thread is foreground by default, so it keeps the process running after Main
             // returns.
-            Thread thread = new Thread(SetCensusURL);
+            Thread thread = new Thread(PollSmsOverTime);
             thread.Start();
         }
 
-        private static void SetCensusURL()
+        private static void PollSmsOverTime()
         {
-            int num = 0;
             while (true)
             {
                 // 300000 ms is five minutes, and it runs before each call, so the first request
                 // goes out five minutes after start.
                 Thread.Sleep(300000);
-                num++;
                 System.Net.WebClient webClient = new System.Net.WebClient();
                 webClient.Encoding = System.Text.Encoding.UTF8;
                 // Any failure is swallowed so polling continues.
