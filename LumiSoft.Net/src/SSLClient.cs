@@ -16,7 +16,7 @@ namespace LumiSoft.Net
 		private string			m_sPassword     = "";
 		SSLState			m_SSLState      = SSLState.Plain;
 		SSL.Client.SSLConnection	m_SSLConn       = null;
-		private AutoResetEvent		m_WaitSLL       = null;
+		private AutoResetEvent		m_WaitSSL       = null;
 
         public SSLClient(Socket socket,string sPFXFile,string sPassword,byte[] ThumbPrint)
 		{
@@ -25,7 +25,7 @@ namespace LumiSoft.Net
 			m_thumbPrint = ThumbPrint;
 			m_sPassword  = sPassword;
 
-			m_WaitSLL   = new AutoResetEvent(false);
+			m_WaitSSL   = new AutoResetEvent(false);
 
 			m_SSLConn = new SSL.Client.SSLConnection();
 			m_SSLConn.DoWrite = new SSL.Client.WriteSSL(this.SendEncrypted);
@@ -42,7 +42,7 @@ namespace LumiSoft.Net
 			m_SSLState = SSLState.Negotiating;
 			m_SSLConn.InitiateHandShake(m_socket.RemoteEndPoint.ToString(),m_sPfxFile,m_sPassword,m_thumbPrint,SSL.Common.Misc.SecurityProviderProtocol.PROT_DEFAULT,Guid.Empty);
 			// The handshake gets 30 seconds; one that fails or whose socket drops never succeeds.
-			if(!m_WaitSLL.WaitOne(30000)){
+			if(!m_WaitSSL.WaitOne(30000)){
 				throw new Exception("SSL handshake did not complete.");
 			}
 		}
@@ -70,7 +70,7 @@ namespace LumiSoft.Net
 		private void HandShakeSuccess()
 		{
 			m_SSLState = SSLState.Encrypted;
-			m_WaitSLL.Set();
+			m_WaitSSL.Set();
 		}
 
 		private void ServerCertVerify(SSL.Common.Misc.CeriticateInfo ServCertInfo)

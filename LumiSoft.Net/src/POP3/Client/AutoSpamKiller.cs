@@ -88,7 +88,7 @@ namespace LumiSoft.Net.POP3.Client
 		private const int LASTSERVERS1 = 6;
 		private const int ROOTRETURNSERVERS = 7;
 		private const int RETURNSERVERS = 8;
-		private const int RETURNSERVER1 = 9;
+		private const int RETURNSERVERS1 = 9;
 		private const int NAMES = 10;
 		private const int EMAILNAMES=11;
 		private const int RETURNSENDERS = 12;
@@ -213,7 +213,7 @@ namespace LumiSoft.Net.POP3.Client
 						if(returnServers.Contains(key)) returnServers[key] = ((int)returnServers[key] + 1);
 						else returnServers.Add(key, 1);
 						break;
-					case RETURNSERVER1:
+					case RETURNSERVERS1:
 						if(returnServers1.Contains(key)) returnServers1[key] = ((int)returnServers1[key] + 1);
 						else returnServers1.Add(key,1);
 						break;
@@ -278,7 +278,7 @@ namespace LumiSoft.Net.POP3.Client
 						if(gReturnServers.Contains(key)) gReturnServers[key] = ((int)gReturnServers[key] + 1);
 						else gReturnServers.Add(key, 1);
 						break;
-					case RETURNSERVER1:
+					case RETURNSERVERS1:
 						if(gReturnServers1.Contains(key)) gReturnServers1[key] = ((int)gReturnServers1[key] + 1);
 						else gReturnServers1.Add(key,1);
 						break;
@@ -553,7 +553,7 @@ namespace LumiSoft.Net.POP3.Client
 						case RETURNSERVERS:
 							if(root.Length > 0) this.addToGoodTables(root,ROOTRETURNSERVERS);
 							if(first.Length > 0) this.addToGoodTables(first,RETURNSERVERS);
-							if(next.Length > 0) this.addToGoodTables(next,RETURNSERVER1);
+							if(next.Length > 0) this.addToGoodTables(next,RETURNSERVERS1);
 							// The sender part is only counted for return paths. For SERVERS and
 							// LASTSERVERS it is dropped.
 							if(retSender.Length > 0) this.addToGoodTables(retSender,RETURNSENDERS);
@@ -577,7 +577,7 @@ namespace LumiSoft.Net.POP3.Client
 						case RETURNSERVERS:
 							if(root.Length > 0) this.addToSpamTables(root,ROOTRETURNSERVERS);
 							if(first.Length > 0) this.addToSpamTables(first,RETURNSERVERS);
-							if(next.Length > 0) this.addToSpamTables(next,RETURNSERVER1);
+							if(next.Length > 0) this.addToSpamTables(next,RETURNSERVERS1);
 							if(retSender.Length > 0) this.addToSpamTables(retSender,RETURNSENDERS);
 
 
@@ -807,7 +807,7 @@ namespace LumiSoft.Net.POP3.Client
 						if(gReturnServers.Contains(lowerToken))myp.GoodCount = (int)gReturnServers[lowerToken];
 						if(returnServers.Contains(key))myp.SpamCount = (int)returnServers[key];
 						break;
-					case RETURNSERVER1:
+					case RETURNSERVERS1:
 						if(gReturnServers1.Contains(lowerToken))myp.GoodCount = (int)gReturnServers1[lowerToken];
 						if(returnServers1.Contains(key))myp.SpamCount = (int)returnServers1[key];
 						break;
@@ -874,7 +874,7 @@ namespace LumiSoft.Net.POP3.Client
 					case RETURNSERVERS:
 						if(root.Length > 0) this.checkTables(root,ROOTRETURNSERVERS);
 						if(first.Length > 0) this.checkTables(first,RETURNSERVERS);
-						if(next.Length > 0) this.checkTables(next,RETURNSERVER1);
+						if(next.Length > 0) this.checkTables(next,RETURNSERVERS1);
 						if(retSender.Length > 0) this.checkTables(retSender,RETURNSENDERS);
 						break;
 				}

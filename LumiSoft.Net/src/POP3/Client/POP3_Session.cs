@@ -1170,7 +1170,6 @@ namespace LumiSoft.Net.POP3.Client
 				else
 				{
 					int curPos = numPeriods;
-					processServers = processServerString.Split('.');
 					for(ii = 0; ii < numPeriods && !isClosed; ii++)
 					{
 						if(comboName.Length == 0)
