@@ -100,7 +100,9 @@ namespace MailFilter.Example
 						"('friend@friends.example', 'friend', 'AFriend', 'friends.example', 100, 'Lunch', 'mx.friends.example', 'friend@friends.example', '192.0.2.10', 1), " +
 						"('spam@junk.example', 'spam', 'Junk', 'junk.example', 200, 'You won', 'relay.junk.example', 'spam@junk.example', '198.51.100.7', 1)", connection).ExecuteNonQuery();
 				}
-				new Subjects { MyDataPath = dataPath, AddPhrase = "cheap watches" };
+				Subjects subjects = new Subjects();
+				subjects.MyDataPath = dataPath;
+				subjects.AddPhrase = "cheap watches";
 			}
 			RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Caldenor Networks\myDataPath");
 			if(key.GetValue("createListCount") == null)
